@@ -1,0 +1,28 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace EvteNix.ITF {
+	[Guid("01B86950-4CA5-4A33-95EB-C7E6CD195042")]
+	[ClassInterface(ClassInterfaceType.None)]
+	public class ITFFonts : IItfFonts {
+		public string ITF(string strBarcode) {
+			ITFF obj = new ITFF();
+			return obj.Encode(strBarcode);
+		}
+
+		public string ITFCheck(string strBarcode) {
+			ITFF obj = new ITFF();
+			strBarcode += MyMath.Mod10(strBarcode);
+			return obj.Encode(strBarcode);
+		}
+
+
+		public string Mod10(string strBarcode) {
+			return MyMath.Mod10(strBarcode);
+		}
+
+		public byte[] ToImageBytes(string strText, string fontName, int fontSize = 12, float dpi = 96f, string imageType = "png") {
+			return ImageMaker.ToImageBytes(fontName, strText, fontSize, dpi, imageType);
+		}
+	}
+}
