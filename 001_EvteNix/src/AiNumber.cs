@@ -144,7 +144,7 @@ namespace EvteNix
             var aiTextVersionNeedsOmgAsh1 = false;
 
             //spin thru list
-            foreach (var ash1Ai in Gs1AppIdentifiers.ca)
+            foreach (var ash1Ai in Gs1AppIdentifiers.c)
             {
                 if (ash1Ai == my_Val)
                 {

@@ -8,10 +8,10 @@ namespace EvteNix
 {
   internal class BarcodeData
   {
-    public const int Fnc1Code = 1001;
-    public const int Fnc2Code = 1002;
-    public const int Fnc3Code = 1003;
-    public const int Fnc4Code = 1004;
+    public const int Fnc1 = 1001;
+    public const int Fnc2 = 1002;
+    public const int Fnc3 = 1003;
+    public const int Fnc4 = 1004;
     public const int Fnc5Code = 1005;
     public const int EciMarker = 2001;
     public const int StructuredAppendMarker = 2002;
@@ -141,7 +141,7 @@ namespace EvteNix
     private List<int> ReplaceSpecialChars(string theString)
     {
       List<int> outputList = new List<int>();
-      foreach (Match m in Regex.Matches(theString, @"((\\[0-9A-Z&\~^\\])|(\\&[0-9]{6,9})|(\\eci[0-9ia]{6}))", RegexOptions.IgnoreCase))
+      foreach (Match m in Regex.Matches(theString, @"(\\FNC[1-3]|(\\[0-9A-Z&\~^\\])|(\\&[0-9]{6,9})|(\\eci[0-9ia]{6})|[\s\S])", RegexOptions.IgnoreCase))
       {
         if (string.IsNullOrEmpty(m.Value))
           continue;
@@ -227,7 +227,7 @@ namespace EvteNix
 
     private static int SpecialCharToInt(string input)
     {
-      if (input[0] != '^')
+      if (input[0] != '\\')
       {
         return input[0];
       }
@@ -237,9 +237,9 @@ namespace EvteNix
       {
         case @"\~^": val = 94; break;
         case @"\SHIFT": val = 1001; break;
-        case @"\FNC1": val = 1002; break;
-        case @"\FNC2": val = 1003; break;
-        case @"\FNC3": val = 1004; break;
+        case @"\FNC1": val = Fnc1; break;
+        case @"\FNC2": val = Fnc2; break;
+        case @"\FNC3": val = Fnc3; break;
         default:
           if (!int.TryParse(input.Substring(1, 3), out val))
             val = -1;

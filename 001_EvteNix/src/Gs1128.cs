@@ -198,7 +198,7 @@ namespace EvteNix
     private List<AiWithValue> ConvertFromParenths(string parenthAndValues)
     {
       List<AiWithValue> returnValue = new List<AiWithValue>();
-      MatchCollection matches = Regex.Matches(parenthAndValues, @"((\([0-9]{2,4}\))([^(]+))");
+      MatchCollection matches = Regex.Matches(parenthAndValues, @"\((?<ai>[0-9]{2,4})\)(?<data>[^(]+)");
 
       int totalLengthAnalyzed = 0;
       foreach (Match m in matches)
@@ -226,7 +226,7 @@ namespace EvteNix
     {
       if (input.StartsWith(@"\FNC1", StringComparison.InvariantCultureIgnoreCase))
       {
-        input = input.Substring(3);
+        input = input.Substring(5);
       }
 
       List<AiWithValue> returnValue = new List<AiWithValue>();
@@ -283,7 +283,7 @@ namespace EvteNix
         if (num6.Value.MustUseFnc1)
         {
           // get rest of fnc1 data seperated by \FNC1
-          while (i < length && bd.TheInts[i++] != BarcodeData.Fnc1Code)
+          while (i < length && bd.TheInts[i++] != BarcodeData.Fnc1)
           {
             dataLengthToGet++;
           }
@@ -378,7 +378,7 @@ namespace EvteNix
           formatString += replacementChar;
         }
 
-        if (format == Gs1AiTextFormat.Parentheses)
+        if (format == Gs1AiTextFormat.None)
         {
           formatString += new string('?', (aiTuple.Ai.Length + aiTuple.Value.Length));
         }

@@ -4,28 +4,6 @@ using EvteNix;
 
 namespace CRUFLEvteNix.Code128
 {
-    public interface ICode128Fonts
-    {
-        bool UFPrefixFunctions { get; }
-
-        string Code128Auto(string strBarcode);
-        string Code128A(string strBarcode);
-        string Code128B(string strBarcode);
-        string Code128C(string strBarcode);
-        string GS1128(string strBarcode);
-        string GS1128FormatText(string strBarcode);
-        string GS1128FormatText2(string strBarcode);
-        string GS1128FormatText3(string strBarcode);
-        string GS1128FormatText4(string strBarcode);
-        string GS1128FormatTextCustom(string strBarcode, string stringFormat);
-        string Mod10(string numbers);
-
-        string Code128AutoHex(string strBarcode);
-        string Code128AHex(string strBarcode);
-        string Code128BHex(string strBarcode);
-        string Code128CHex(string strBarcode);
-        string GS1128Hex(string strBarcode);
-    }
     [System.Runtime.InteropServices.Guid("00FD2FCF-7608-45CD-9A2A-DCCBC85D762F")]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     public class Code128Fonts : ICode128Fonts
