@@ -141,7 +141,7 @@ namespace EvteNix
     private List<int> ReplaceSpecialChars(string theString)
     {
       List<int> outputList = new List<int>();
-      foreach (Match m in Regex.Matches(theString, @"(\\FNC[1-3]|(\\[0-9A-Z&\~^\\])|(\\&[0-9]{6,9})|(\\eci[0-9ia]{6})|[\s\S])", RegexOptions.IgnoreCase))
+      foreach (Match m in Regex.Matches(theString, @"(\\FNC[1-3]|\\[0-9]{3}|\\~\^|(\\[0-9A-Z&\~^\\])|(\\&[0-9]{6,9})|(\\eci[0-9ia]{6})|[\s\S])", RegexOptions.IgnoreCase))
       {
         if (string.IsNullOrEmpty(m.Value))
           continue;
@@ -241,7 +241,7 @@ namespace EvteNix
         case @"\FNC2": val = Fnc2; break;
         case @"\FNC3": val = Fnc3; break;
         default:
-          if (!int.TryParse(input.Substring(1, 3), out val))
+          if (input.Length < 4 || !int.TryParse(input.Substring(1, 3), out val))
             val = -1;
           break;
       }

@@ -50,6 +50,18 @@ namespace EvteNix.Tests
         }
 
         [Theory, MemberData(nameof(Libraries))]
+        public void Code128_ReadsEachLibrarysEscapesAndRejectsUnreadableOnes(string library)
+        {
+            dynamic fonts = Create(library);
+            bool crufl = library == "CRUFLEvteNix";
+            Assert.Equal("ÌA^B¶¸´¸µºÎ", fonts.Code128B(crufl ? "A^FFB" : @"A\~^B"));    // escaped caret
+            Assert.Equal("ÌA^B¶¸´¸µºÎ", fonts.Code128B(crufl ? "A^094B" : @"A\094B"));  // character code
+            Assert.Equal("ÌåAB\\Î", fonts.Code128Auto(crufl ? "^FCAB" : @"\FNC2AB"));   // FNC2
+            Assert.Equal("", fonts.Code128B(crufl ? "A^B" : @"C:\TEMP"));               // escape that can't be read
+            Assert.Equal("", fonts.Code128Auto(crufl ? "^" : @"\"));
+        }
+
+        [Theory, MemberData(nameof(Libraries))]
         public void GS1128_EncodesBracketedInputAddingCheckDigits(string library)
         {
             dynamic fonts = Create(library);

@@ -236,7 +236,7 @@ namespace EvteNix
                     pattern = @"\^[0-9][0-9][0-9][0-9][0-9][0-9]|\^[0-9][0-9][0-9]|\^M0|\^M1|\^FNC4|\^RSM";
                     break;
                 case Symbology.Plain:
-                    pattern = @"\^[0-9][0-9][0-9][0-9][0-9][0-9]|\^[0-9][0-9][0-9]|\^FNC4|\^FB|[\s\S]";
+                    pattern = @"\^[0-9][0-9][0-9][0-9][0-9][0-9]|\^[0-9][0-9][0-9]|\^FNC4|\^F[B-F]|[\s\S]";
                     break;
                 default:
                     pattern = @"\^[0-9][0-9][0-9]";
@@ -364,7 +364,7 @@ namespace EvteNix
                     results.Add(FunctionCode1004);
                     return;
             }
-            if (!Int32.TryParse(s.Substring(1, 3), out val)) results.Add(-1); else results.Add(val);
+            if (s.Length < 4 || !Int32.TryParse(s.Substring(1, 3), out val)) results.Add(-1); else results.Add(val);
         }
     }
 }
