@@ -50,6 +50,12 @@ namespace EvteNix
       this.TheInts = new List<int>(originalData.TheInts); // Note to avoid side effects this is a deep copy.
       this.DisplayText = originalData.DisplayText;
       this.InputText = originalData.InputText;
+      this.TheIntsWithOptionalCheckDigit = originalData.TheIntsWithOptionalCheckDigit == null ? null : new List<int>(originalData.TheIntsWithOptionalCheckDigit);
+      this.ContainsEci = originalData.ContainsEci;
+      this.ContainsStructuredAppend = originalData.ContainsStructuredAppend;
+      this.ContainsMacroChar = originalData.ContainsMacroChar;
+      this.ContainsReaderProgrammingChar = originalData.ContainsReaderProgrammingChar;
+      this.CharacterEncoding = originalData.CharacterEncoding;
     }
 
     public BarcodeData(string theTextAsInput, Encoding characterEncoding = null)
@@ -75,7 +81,7 @@ namespace EvteNix
           if ((b < 32) || (b > 126))
           {
             // This char is not a Code 128 valid character, so replace it with the escaped version.
-            resultText += @"\&c" + b.ToString().PadLeft(3, '0');
+            resultText += @"\" + b.ToString().PadLeft(3, '0');
           }
           else
           {
@@ -149,7 +155,7 @@ namespace EvteNix
         if (m.Value.StartsWith(@"\ECI", true, CultureInfo.InvariantCulture))
         {
           int eciNumber;
-          if (!int.TryParse(m.Value.Substring(2, 6), out eciNumber))
+          if (!int.TryParse(m.Value.Substring(4, 6), out eciNumber))
             continue;
 
           outputList.Add(EciMarker);

@@ -31,7 +31,8 @@ namespace EvteNix
 
     public string GetAsQrInputString(string inputWithParenth)
     {
-      return GetAsCode128InputString(inputWithParenth).Remove(0, 3);
+      string code128 = GetAsCode128InputString(inputWithParenth);
+      return code128.Length < 5 ? code128 : code128.Remove(0, 5);
     }
 
     // no check digit checking.

@@ -59,10 +59,10 @@ namespace EvteNix
             string barcodeString, addOn;
             string Code128Barcode;
 
-            if (!IsNumeric(value)) { return ""; }
-
             if (csr == true)
-                value = value.Trim();
+                value = value?.Trim();
+
+            if (!IsNumeric(value)) { return ""; }
 
             barcodeString = "";
             addOn = "";
@@ -127,10 +127,10 @@ namespace EvteNix
 
             int systemChar;
 
-            if (!IsNumeric(value)) { return ""; }
-
             if (csr == true)
-                value = value.Trim();
+                value = value?.Trim();
+
+            if (!IsNumeric(value)) { return ""; }
             barcodeString = "";
             addOn = "";
 
@@ -192,10 +192,10 @@ namespace EvteNix
             string Code128Barcode;
             int systemChar;
 
-            if (!IsNumeric(value)) { return ""; }
-
             if (csr == true)
-                value = value.Trim();
+                value = value?.Trim();
+
+            if (!IsNumeric(value)) { return ""; }
 
             barcodeString = "";
             addOn = "";
@@ -282,10 +282,10 @@ namespace EvteNix
             string barcodeString, addOn;
             string Code128Barcode;
 
-            if (!IsNumeric(value)) { return ""; }
-
             if (csr == true)
-                value = value.Trim();
+                value = value?.Trim();
+
+            if (!IsNumeric(value)) { return ""; }
             barcodeString = "";
             addOn = "";
 
@@ -421,7 +421,7 @@ namespace EvteNix
                     addOnBarcode += GetChar(PARITY_EVEN, value.Substring(parityStringIdx, 1));
                 }
 
-                if (parityStringIdx < parityStrLen)
+                if (parityStringIdx < parityStrLen - 1)
                 {
                     addOnBarcode += ADDON_GUARDBAR;
                 }

@@ -134,6 +134,13 @@ namespace EvteNix
             TheInts = new List<int>(bd.TheInts);
             DisplayText = bd.DisplayText;
             InputText = bd.InputText;
+            _symbology = bd._symbology;
+            CharacterOutputEncoding = bd.CharacterOutputEncoding;
+            TheIntsWithOptionalCheckDigit = bd.TheIntsWithOptionalCheckDigit == null ? null : new List<int>(bd.TheIntsWithOptionalCheckDigit);
+            ContainsEci = bd.ContainsEci;
+            ContainsStructuredAppend = bd.ContainsStructuredAppend;
+            ContainsMacroChar = bd.ContainsMacroChar;
+            ContainsReaderProgrammingChar = bd.ContainsReaderProgrammingChar;
         }
 
         /// <summary>
@@ -230,16 +237,16 @@ namespace EvteNix
             switch (_symbology)
             {
                 case Symbology.Gs1Hri:
-                    pattern = @"\^[0-9][0-9][0-9][0-9][0-9][0-9]|\^[0-9][0-9][0-9]|\^M0|\^M1";
+                    pattern = @"\^[0-9][0-9][0-9][0-9][0-9][0-9]|\^[0-9][0-9][0-9]|\^M0|\^M1|[\s\S]";
                     break;
                 case Symbology.GsDl:
-                    pattern = @"\^[0-9][0-9][0-9][0-9][0-9][0-9]|\^[0-9][0-9][0-9]|\^M0|\^M1|\^FNC4|\^RSM";
+                    pattern = @"\^[0-9][0-9][0-9][0-9][0-9][0-9]|\^[0-9][0-9][0-9]|\^M0|\^M1|\^FNC4|\^RSM|[\s\S]";
                     break;
                 case Symbology.Plain:
                     pattern = @"\^[0-9][0-9][0-9][0-9][0-9][0-9]|\^[0-9][0-9][0-9]|\^FNC4|\^F[B-F]|[\s\S]";
                     break;
                 default:
-                    pattern = @"\^[0-9][0-9][0-9]";
+                    pattern = @"\^[0-9][0-9][0-9]|[\s\S]";
                     break;
             }
 
@@ -251,7 +258,7 @@ namespace EvteNix
                 if (m.Value.StartsWith("^AC", true, CultureInfo.InvariantCulture))
                 {
                     int val;
-                    if (Int32.TryParse(m.Value.Substring(2, 6), out val))
+                    if (Int32.TryParse(m.Value.Substring(3, 6), out val))
                     {
                         results.Add(EciCode);
                         results.Add(val);
