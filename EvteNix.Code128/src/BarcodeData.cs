@@ -12,7 +12,7 @@ namespace EvteNix
     public const int Fnc2 = 1002;
     public const int Fnc3 = 1003;
     public const int Fnc4 = 1004;
-    public const int Fnc5Code = 1005;
+    public const int Fnc5 = 1005;
     public const int EciMarker = 2001;
     public const int StructuredAppendMarker = 2002;
     public const int ReaderProgrammingMarker = 2003;

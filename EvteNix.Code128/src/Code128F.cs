@@ -191,8 +191,8 @@ namespace EvteNix
 
         string Code128B(IEnumerable<int> i)
         {
-            int checkDigit = 104;
-            StringBuilder result = new StringBuilder().Append((char)EncodeValueIntoFont(104));
+            int checkDigit = StartB;
+            StringBuilder result = new StringBuilder().Append((char)EncodeValueIntoFont(StartB));
             for (int pos = 1; ; pos++)
             {
                 foreach (int c in i)
@@ -210,7 +210,7 @@ namespace EvteNix
                     }
                     {
                         int tmp = EncodeCharInB(c);
-                        result.Append((char)EncodeValueIntoFont((ushort)tmp));
+                        result.Append((char)EncodeValueIntoFont(tmp));
                         checkDigit += (tmp * pos);
                         pos++; //the next item needs to know where it is located
                         continue;
@@ -220,21 +220,21 @@ namespace EvteNix
                 result.Append(C128ToBars((char)checkDigit));
                 break;
             }
-            result.Append((char)EncodeValueIntoFont(106));
+            result.Append((char)EncodeValueIntoFont(StopChar));
             return result.ToString();
         }
 
         static string Code128A(IEnumerable<int> i)
         {
-            int checkDigit = 103;
-            StringBuilder result = new StringBuilder().Append((char)EncodeValueIntoFont(103));
+            int checkDigit = StartA;
+            StringBuilder result = new StringBuilder().Append((char)EncodeValueIntoFont(StartA));
             for (int pos = 1; ; pos++)
             {
                 foreach (int c in i)
                 {
                     {
                         int tmp = EncodeCharInA(c);
-                        result.Append((char)EncodeValueIntoFont((ushort)tmp));
+                        result.Append((char)EncodeValueIntoFont(tmp));
                         checkDigit += (tmp * pos);
                         pos++; //the next item needs to know where it is located
                         continue;
@@ -244,14 +244,14 @@ namespace EvteNix
                 result.Append(C128ToBars((char)checkDigit));
                 break;
             }
-            result.Append((char)EncodeValueIntoFont(106));
+            result.Append((char)EncodeValueIntoFont(StopChar));
             return result.ToString();
         }
 
         static string Code128C(List<int> i)
         {
-            int checkDigit = 105;
-            StringBuilder result = new StringBuilder().Append((char)EncodeValueIntoFont(105));
+            int checkDigit = StartC;
+            StringBuilder result = new StringBuilder().Append((char)EncodeValueIntoFont(StartC));
             for (int pos = 1; ; pos++)
             {
                 int tmp = 0;
@@ -280,7 +280,7 @@ namespace EvteNix
                     if (foundChar)
                     {
                         int tmp2 = EncodeTwoCharsInC(tmp);
-                        result.Append((char)EncodeValueIntoFont((ushort)tmp2));
+                        result.Append((char)EncodeValueIntoFont(tmp2));
                         checkDigit += (tmp2 * pos);
                         pos++;
                         foundChar = false;
@@ -291,32 +291,32 @@ namespace EvteNix
                 break;
             }
             result.Append(C128ToBars((char)checkDigit));
-            result.Append((char)EncodeValueIntoFont(106));
+            result.Append((char)EncodeValueIntoFont(StopChar));
             return result.ToString();
         }
 
         static string Code128Auto(List<int> i)
         {
             StringBuilder data = new StringBuilder();
-            Subset startSubset = DetermineStartSubset(i);
+            Subset currentSubset = DetermineStartSubset(i);
 
-            switch (startSubset)
+            switch (currentSubset)
             {
-                case Subset.Auto:
-                    data.Append('g');
+                case Subset.CodeA:
+                    data.Append(StartA);
                     break;
-                case Subset.SubsetA:
-                    data.Append('h');
+                case Subset.CodeB:
+                    data.Append(StartB);
                     break;
-                case Subset.SubsetB:
-                    data.Append('i');
+                case Subset.CodeC:
+                    data.Append(StartC);
                     break;
             }
 
             for (int numConsumed = 0; numConsumed < i.Count; )
             {
                 List<int> remaining = i.GetRange(numConsumed, i.Count - numConsumed);
-                if (startSubset == Subset.SubsetB)
+                if (currentSubset == Subset.CodeC)
                 {
                     int numDigits = CountConsecutiveDigitsOrFnc1AsOneDigit(remaining);
                     int digitCount = 0;
@@ -340,22 +340,21 @@ namespace EvteNix
                     numConsumed += digitCount;
                     if ((digitCount != numDigits) && (numConsumed < i.Count))
                     {
-                        int tmp = remaining[digitCount];
-                        startSubset = DetermineStartSubset(new List<int>() { tmp });
-                        data.Append(GetSubsetSwitchChar(startSubset));
+                        currentSubset = DetermineStartSubset(new List<int>() { remaining[digitCount] });
+                        data.Append(GetSubsetSwitchChar(currentSubset));
                     }
                     else if ((numConsumed < i.Count) && (numDigits == 0))
                     {
-                        startSubset = DetermineStartSubset(i.GetRange(numConsumed, i.Count - numConsumed));
-                        data.Append(GetSubsetSwitchChar(startSubset));
+                        currentSubset = DetermineStartSubset(i.GetRange(numConsumed, i.Count - numConsumed));
+                        data.Append(GetSubsetSwitchChar(currentSubset));
                     }
                 }
-                else if (startSubset == Subset.Auto)
+                else if (currentSubset == Subset.CodeA)
                 {
                     if (CountConsecutiveDigitsOrFnc1(remaining) >= 4)
                     {
-                        startSubset = Subset.SubsetB;
-                        data.Append(GetSubsetSwitchChar(startSubset));
+                        currentSubset = Subset.CodeC;
+                        data.Append(GetSubsetSwitchChar(currentSubset));
                         continue;
                     }
                     else if (CountSubsetBExclusiveChars(remaining) == 1)
@@ -366,8 +365,8 @@ namespace EvteNix
                     }
                     else if (CountSubsetBExclusiveChars(remaining) > 1)
                     {
-                        startSubset = Subset.SubsetA;
-                        data.Append(GetSubsetSwitchChar(startSubset));
+                        currentSubset = Subset.CodeB;
+                        data.Append(GetSubsetSwitchChar(currentSubset));
                     }
                     else
                     {
@@ -375,12 +374,12 @@ namespace EvteNix
                         numConsumed++;
                     }
                 }
-                else if (startSubset == Subset.SubsetA)
+                else if (currentSubset == Subset.CodeB)
                 {
                     if (CountConsecutiveDigitsOrFnc1(remaining) >= 4)
                     {
-                        startSubset = Subset.SubsetB;
-                        data.Append(GetSubsetSwitchChar(Subset.SubsetB));
+                        currentSubset = Subset.CodeC;
+                        data.Append(GetSubsetSwitchChar(Subset.CodeC));
                     }
                     else if (CountSubsetAExclusiveChars(remaining) == 1)
                     {
@@ -390,8 +389,8 @@ namespace EvteNix
                     }
                     else if (CountSubsetAExclusiveChars(remaining) > 1)
                     {
-                        startSubset = Subset.Auto;
-                        data.Append(GetSubsetSwitchChar(startSubset));
+                        currentSubset = Subset.CodeA;
+                        data.Append(GetSubsetSwitchChar(currentSubset));
                     }
                     else
                     {
@@ -407,13 +406,11 @@ namespace EvteNix
             }
             totalValue %= 103;
             data.Append((char)totalValue);
-            data.Append('j');//stop
-            string dataString = data.ToString();
-
+            data.Append(StopChar);
             string result = "";
-            foreach (char d in dataString)
+            foreach (char d in data.ToString())
             {
-                result += ((char)(EncodeValueIntoFont(d))).ToString();
+                result += (char)EncodeValueIntoFont(d);
             }
             return result;
         }
@@ -497,11 +494,11 @@ namespace EvteNix
             switch (numDigits)
             {
                 case 2:
-                    return Subset.SubsetB;
+                    return Subset.CodeC;
                 default:
                     if (numDigits >= 4)
                     {
-                        return Subset.SubsetB;
+                        return Subset.CodeC;
                     }
                     else
                     {
@@ -518,10 +515,10 @@ namespace EvteNix
                             }
                             if (IsSubsetAExclusive(c))
                             {
-                                return Subset.Auto;
+                                return Subset.CodeA;
                             }
                         }
-                        return Subset.SubsetA;
+                        return Subset.CodeB;
                     }
             }
         }
@@ -530,11 +527,11 @@ namespace EvteNix
         {
             switch (s)
             {
-                case Subset.Auto:
+                case Subset.CodeA:
                     return 'e';
-                case Subset.SubsetA:
+                case Subset.CodeB:
                     return 'd';
-                case Subset.SubsetB:
+                case Subset.CodeC:
                     return 'c';
                 default:
                     throw new ArgumentException();
@@ -682,25 +679,25 @@ namespace EvteNix
             string result = "";
             for (int j = 0; j < 6; j++)
             {
-                int theInt = Message.C128Bars[i * 6 + j] - '0' - 1;
+                int width = Message.C128Bars[i * 6 + j] - '0' - 1;
                 if (j % 2 == 0)
                 {
-                    theInt += 180;
+                    width += 180;
                 }
                 else
                 {
-                    theInt += 184;
+                    width += 184;
                 }
-                result += ((char)theInt).ToString();
+                result += (char)width;
             }
             return result;
         }
 
         enum Subset
         {
-            Auto,
-            SubsetA,
-            SubsetB
+            CodeA,
+            CodeB,
+            CodeC
         }
     }
 }

@@ -18,11 +18,11 @@ namespace EvteNix
             Plain = 3
         }
 
-        public const int FunctionCode1001 = 1001;
-        public const int FunctionCode1002 = 1002;
-        public const int FunctionCode1003 = 1003;
-        public const int FunctionCode1004 = 1004;
-        public const int FunctionCode1005 = 1005;
+        public const int Fnc1 = 1001;
+        public const int Fnc2 = 1002;
+        public const int Fnc3 = 1003;
+        public const int Fnc4 = 1004;
+        public const int Fnc5 = 1005;
         public const int EciCode = 2001;
         public const int StructuredAppendCode = 2002;
         public const int ReaderProgrammingCode = 2003;
@@ -356,19 +356,19 @@ namespace EvteNix
                     return;
                 case "^AB":
                 case "^FB":
-                    results.Add(FunctionCode1001);
+                    results.Add(Fnc1);
                     return;
                 case "^AC":
                 case "^FC":
-                    results.Add(FunctionCode1002);
+                    results.Add(Fnc2);
                     return;
                 case "^AD":
                 case "^FD":
-                    results.Add(FunctionCode1003);
+                    results.Add(Fnc3);
                     return;
                 case "^AE":
                 case "^FE":
-                    results.Add(FunctionCode1004);
+                    results.Add(Fnc4);
                     return;
             }
             if (s.Length < 4 || !Int32.TryParse(s.Substring(1, 3), out val)) results.Add(-1); else results.Add(val);

@@ -11,10 +11,10 @@ namespace EvteNix
     {
         #region Fields
 
-        private const char Code128A16DrivenCFunction = 'g';
-        private const char Code128B16DrivenCFunction = 'h';
-        private const char Code128C16DrivenCFunction = 'i';
-        private const char TerminatingChar = 'j';
+        private const char StartA = 'g';
+        private const char StartB = 'h';
+        private const char StartC = 'i';
+        private const char StopChar = 'j';
 
         private BarcodeData _barcodeData;
 
@@ -140,7 +140,7 @@ namespace EvteNix
         {
             foreach (var num in asciiCodesToTest)
                 if (num < 0 || num > 127)
-                    if (num != 1001 && num != 1002 && num != 1003 && num != 1004)
+                    if (num != BarcodeData.Fnc1 && num != BarcodeData.Fnc2 && num != BarcodeData.Fnc3 && num != BarcodeData.Fnc4)
                         return false;
 
             return true;
@@ -150,7 +150,7 @@ namespace EvteNix
         {
             foreach (var num in asciiCodesToTest)
                 if (num < 0 || num > 95)
-                    if (num != 1001 && num != 1002 && num != 1003 && num != 1004)
+                    if (num != BarcodeData.Fnc1 && num != BarcodeData.Fnc2 && num != BarcodeData.Fnc3 && num != BarcodeData.Fnc4)
                         return false;
 
             return true;
@@ -160,7 +160,7 @@ namespace EvteNix
         {
             foreach (var num in asciiCodesToTest)
                 if (num < 0 || num > 127)
-                    if (num != 1001 && num != 1002 && num != 1003 && num != 1004)
+                    if (num != BarcodeData.Fnc1 && num != BarcodeData.Fnc2 && num != BarcodeData.Fnc3 && num != BarcodeData.Fnc4)
                         return false;
 
             return true;
@@ -176,7 +176,7 @@ namespace EvteNix
                     count += 1;
                 }
 
-                else if (item == 1001)
+                else if (item == BarcodeData.Fnc1)
                 {
                     if (MyMath.IsOdd(count)) return false;
                     count = 0;
@@ -198,10 +198,10 @@ namespace EvteNix
         /// Convert it using the Code128B font.</returns>
         private static string Code128B(IEnumerable<int> mylist)
         {
-            var sum = 104; // the START B value is 104, the checksum formula expects a start value.
+            int sum = StartB; // the START B value is 104, the checksum formula expects a start value.
 
             var sb = new StringBuilder();
-            sb.Append((char) EncodeValueIntoFont(104));
+            sb.Append((char) EncodeValueIntoFont(StartB));
 
             var multiplier = 1;
 
@@ -226,7 +226,7 @@ namespace EvteNix
                 {
                     int nextValue = EncodeCharInB(t);
 
-                    sb.Append((char) EncodeValueIntoFont((ushort) nextValue));
+                    sb.Append((char) EncodeValueIntoFont(nextValue));
                     sum += (nextValue*multiplier);
                     multiplier++;
                 }
@@ -235,7 +235,7 @@ namespace EvteNix
             sum = sum%103;
 
             sb.Append(C128ToBars((char) sum));
-            sb.Append((char) EncodeValueIntoFont(106)); // stop char
+            sb.Append((char) EncodeValueIntoFont(StopChar));
             return sb.ToString();
         }
 
@@ -247,10 +247,10 @@ namespace EvteNix
         /// Convert it using the Code128A font.</returns>
         private static string Code128A(IEnumerable<int> mylist)
         {
-            var sum = 103; // the START A value is 103, the checksum formula expects a start value.
+            int sum = StartA; // the START A value is 103, the checksum formula expects a start value.
 
             var sb = new StringBuilder();
-            sb.Append((char) EncodeValueIntoFont(103));
+            sb.Append((char) EncodeValueIntoFont(StartA));
 
             var multiplier = 1;
 
@@ -258,7 +258,7 @@ namespace EvteNix
             {
                 int next = EncodeCharInA(t);
 
-                sb.Append((char) EncodeValueIntoFont((ushort) next));
+                sb.Append((char) EncodeValueIntoFont(next));
                 sum += (next*multiplier);
                 multiplier++;
             }
@@ -266,7 +266,7 @@ namespace EvteNix
             sum = sum%103;
 
             sb.Append(C128ToBars((char) sum));
-            sb.Append((char) EncodeValueIntoFont(106)); // stop
+            sb.Append((char) EncodeValueIntoFont(StopChar));
             return sb.ToString();
         }
 
@@ -278,15 +278,15 @@ namespace EvteNix
         /// Convert it using the Code128B font.</returns>
         private static string Code128C(List<int> mylist)
         {
-            int sum = 105; // the START C value is 105, the checksum formula expects a start value.
+            int sum = StartC; // the START C value is 105, the checksum formula expects a start value.
 
             var sb = new StringBuilder();
-            sb.Append((char) EncodeValueIntoFont(105));
+            sb.Append((char) EncodeValueIntoFont(StartC));
 
             int count = mylist.Count;
             int multiplier = 1;
 
-            int elseValue = 0;
+            int pairValue = 0;
             bool isFirstChar = true;
             bool encodeTwoCharsInC = false;
 
@@ -297,30 +297,30 @@ namespace EvteNix
 
                 if (isFirstChar)
                 {
-                    if (mylist[i] == 1001)
+                    if (mylist[i] == BarcodeData.Fnc1)
                     {
-                        elseValue = 1001;
+                        pairValue = BarcodeData.Fnc1;
                         encodeTwoCharsInC = true;
                     }
 
                     else
                     {
-                        elseValue = MyMath.ToDigit((char) mylist[i])*10;
+                        pairValue = MyMath.ToDigit((char) mylist[i])*10;
                     }
 
                     isFirstChar = false;
                 }
                 else
                 {
-                    elseValue += MyMath.ToDigit((char) mylist[i]);
+                    pairValue += MyMath.ToDigit((char) mylist[i]);
                     encodeTwoCharsInC= true;
                 }
                 
                 
                 if(encodeTwoCharsInC)
                 {
-                    int next = EncodeTwoCharsInC(elseValue);
-                    sb.Append((char)EncodeValueIntoFont((ushort)next));
+                    int next = EncodeTwoCharsInC(pairValue);
+                    sb.Append((char)EncodeValueIntoFont(next));
                     sum += (next * multiplier);
                     multiplier++;
 
@@ -332,7 +332,7 @@ namespace EvteNix
             sum = sum%103;
 
             sb.Append(C128ToBars((char) sum));
-            sb.Append((char) EncodeValueIntoFont(106)); // stop
+            sb.Append((char) EncodeValueIntoFont(StopChar));
             return sb.ToString();
         }
 
@@ -351,13 +351,13 @@ namespace EvteNix
             switch (currentSubset)
             {
                 case Subset.CodeA:
-                    returnList.Append(Code128A16DrivenCFunction);
+                    returnList.Append(StartA);
                     break;
                 case Subset.CodeB:
-                    returnList.Append(Code128B16DrivenCFunction);
+                    returnList.Append(StartB);
                     break;
                 case Subset.CodeC:
-                    returnList.Append(Code128C16DrivenCFunction);
+                    returnList.Append(StartC);
                     break;
                 default:
                     break;
@@ -377,9 +377,9 @@ namespace EvteNix
                     int actualDigitsCount = 0;
                     for (int j = 0; j < numberOfDigitsRemaining; j++)
                     {
-                        if (myRemainingList[j] == 1001) // FNC1
+                        if (myRemainingList[j] == BarcodeData.Fnc1)
                         {
-                            returnList.Append(EncodeTwoCharsInC(1001));
+                            returnList.Append(EncodeTwoCharsInC(BarcodeData.Fnc1));
                             actualDigitsCount++;
                         }
 
@@ -398,9 +398,7 @@ namespace EvteNix
                     i += actualDigitsCount;
                     if (actualDigitsCount != numberOfDigitsRemaining && i < mylist.Count)
                     {
-                        var newList = (int) myRemainingList[actualDigitsCount];
-
-                        var nextList = new List<int> {newList};
+                        var nextList = new List<int> {myRemainingList[actualDigitsCount]};
                         currentSubset = DetermineStartSubset(nextList);
                         returnList.Append(GetSubsetSwitchChar(currentSubset));
                     }
@@ -425,7 +423,7 @@ namespace EvteNix
                     else if (CountSubsetBExclusiveChars(myRemainingList) == 1)
                     {
                         returnList.Append('b');
-                        var crt = (int) myRemainingList[0];
+                        var crt = myRemainingList[0];
                         returnList.Append(EncodeCharInB(crt));
                         i += 1;
                     }
@@ -438,7 +436,7 @@ namespace EvteNix
 
                     else
                     {
-                        var crt = (int) myRemainingList[0];
+                        var crt = myRemainingList[0];
                         returnList.Append(EncodeCharInA(crt));
                         i += 1;
                     }
@@ -457,7 +455,7 @@ namespace EvteNix
                     else if (CountSubsetAExclusiveChars(myRemainingList) == 1)
                     {
                         returnList.Append('b');
-                        var crt = (int) myRemainingList[0];
+                        var crt = myRemainingList[0];
                         returnList.Append(EncodeCharInA(crt));
                         i += 1;
                     }
@@ -470,7 +468,7 @@ namespace EvteNix
 
                     else
                     {
-                        var crt = (int) myRemainingList[0];
+                        var crt = myRemainingList[0];
                         returnList.Append(EncodeCharInB(crt));
                         i += 1;
                     }
@@ -489,15 +487,13 @@ namespace EvteNix
             sum = sum%103;
 
             returnList.Append((char) sum); // Append the check sum, no need to select the proper subset.
-            returnList.Append(TerminatingChar);
+            returnList.Append(StopChar);
             
 
-            var data = returnList.ToString();
-
             string returnString = "";
-            foreach (var ch in data)
+            foreach (var ch in returnList.ToString())
             {
-                returnString += ((char)EncodeValueIntoFont(ch)).ToString();
+                returnString += (char)EncodeValueIntoFont(ch);
             }
 
             return returnString;
@@ -511,7 +507,7 @@ namespace EvteNix
             {
                 if (num >= 48 && num <= 57) returnValue += 1;
 
-                else if (num == 1001) // FNC1
+                else if (num == BarcodeData.Fnc1)
                 {
                     if (MyMath.IsEven(returnValue)) returnValue += 2;
 
@@ -541,7 +537,7 @@ namespace EvteNix
                     digitsCount++;
                 }
 
-                else if (num == 1001) // FNC1
+                else if (num == BarcodeData.Fnc1)
                 {
                     if (MyMath.IsEven(digitsCount))
                     {
@@ -614,16 +610,16 @@ namespace EvteNix
             {
                 switch (asciiValue)
                 {
-                    case 1001:
+                    case BarcodeData.Fnc1:
                         r = ('f');
                         break;
-                    case 1002:
+                    case BarcodeData.Fnc2:
                         r = ('a');
                         break;
-                    case 1003:
+                    case BarcodeData.Fnc3:
                         r = '`';
                         break;
-                    case 1004:
+                    case BarcodeData.Fnc4:
                         r = ('e');
                         break;
                     default:
@@ -645,19 +641,19 @@ namespace EvteNix
             {
                 switch (asciiValue)
                 {
-                    case 1001:
+                    case BarcodeData.Fnc1:
                         r = ('f');
                         break;
 
-                    case 1002:
+                    case BarcodeData.Fnc2:
                         r = ('a');
                         break;
 
-                    case 1003:
+                    case BarcodeData.Fnc3:
                         r = '`';
                         break;
 
-                    case 1004:
+                    case BarcodeData.Fnc4:
                         r = ('d');
                         break;
 
@@ -673,7 +669,7 @@ namespace EvteNix
             if (twoCharsAsInt >= 0 && twoCharsAsInt <= 99)
                 return ((char) twoCharsAsInt);
 
-            if (twoCharsAsInt == 1001) return ('f'); // FNC1
+            if (twoCharsAsInt == BarcodeData.Fnc1) return ('f');
 
             throw new ArgumentException("Invalid character for subset c");
         }
@@ -722,15 +718,15 @@ namespace EvteNix
             string s = "";
             for (int i = 0; i < 6; i++)
             {
-                int i16DpValue = TheCode[n + i] - '0' - 1;
+                int width = Message.C128Bars[n + i] - '0' - 1;
 
                 if (i%2 == 0)
-                    i16DpValue += 180;
+                    width += 180;
                 else
-                    i16DpValue += 184;
+                    width += 184;
 
 
-                s += ((char) i16DpValue).ToString();
+                s += (char) width;
             }
 
             return s;
