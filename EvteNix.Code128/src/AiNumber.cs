@@ -130,30 +130,30 @@ namespace EvteNix
             AddDigitToAi = addLeadingDigit;
 
             //get the real ai
-            int my_Val = ai;
+            int prefix = ai;
 
             if (ai > 999)
             {
-                my_Val = ai / 100;
+                prefix = ai / 100;
             }
             else if (ai > 99)
             {
-                my_Val = ai / 10;
+                prefix = ai / 10;
             }
 
-            var aiTextVersionNeedsOmgAsh1 = false;
+            var hasPredefinedLength = false;
 
             //spin thru list
-            foreach (var ash1Ai in Gs1AppIdentifiers.c)
+            foreach (var predefinedLengthPrefix in Gs1AppIdentifiers.PredefinedLengthPrefixes)
             {
-                if (ash1Ai == my_Val)
+                if (predefinedLengthPrefix == prefix)
                 {
-                    aiTextVersionNeedsOmgAsh1 = true;
+                    hasPredefinedLength = true;
                     break;
                 }
             }
 
-            MustUseFnc1 = !(aiTextVersionNeedsOmgAsh1);
+            MustUseFnc1 = !hasPredefinedLength;
 
             CheckDigitPosition = checkDigitPosition;
 

@@ -63,9 +63,9 @@ namespace EvteNix
       Set(theTextAsInput, true, characterEncoding);
     }
 
-    private void Set(string theTextAsInput, bool isCode128C, Encoding characterEncoding = null)
+    private void Set(string theTextAsInput, bool setInputText, Encoding characterEncoding = null)
     {
-      if (isCode128C)
+      if (setInputText)
       {
         this.InputText = theTextAsInput;
       }
@@ -255,9 +255,9 @@ namespace EvteNix
       return val;
     }
 
-    public void SetTo(string theTextAsInput, bool isCode128C)
+    public void SetTo(string theTextAsInput, bool setInputText)
     {
-      Set(theTextAsInput, isCode128C);
+      Set(theTextAsInput, setInputText);
     }
   }
 }

@@ -45,10 +45,10 @@ namespace EvteNix
       if (intermediateForm == null)
         return "";
 
-      string csiCode128 = ConvertToCode128InputString(intermediateForm);
+      string code128Input = ConvertToCode128InputString(intermediateForm);
       string formatString = GetFormatNew(intermediateForm, format, useMultilines);
 
-      return SetDisplayTextFormat(csiCode128, formatString);
+      return SetDisplayTextFormat(code128Input, formatString);
     }
 
     public string EncodeText(string inputWithParenth, string formatString)
@@ -60,8 +60,8 @@ namespace EvteNix
       if (intermediateForm == null)
         return "";
 
-      string csiCode128 = ConvertToCode128InputString(intermediateForm);
-      return SetDisplayTextFormat(csiCode128, formatString);
+      string code128Input = ConvertToCode128InputString(intermediateForm);
+      return SetDisplayTextFormat(code128Input, formatString);
     }
 
     private List<AiWithValue> AddCheckDigits(string input)
@@ -154,7 +154,7 @@ namespace EvteNix
           return "";
         }
         code128 += ainumberNullable.Value.AiAsText + tupleList[i].Value;
-        if (((ainumberNullable.Value.MustUseFnc1) && (i < count - 1)) && (i >= 0))
+        if ((ainumberNullable.Value.MustUseFnc1) && (i < count - 1))
         {
           code128 += @"\FNC1";
         }
@@ -170,30 +170,30 @@ namespace EvteNix
       }
 
       int length = input.Length;
-      int num2 = 0;
+      int sum = 0;
       for (int pos = length - 1; pos >= 0; pos--)
       {
-        int num = input[pos] - '0';
-        if ((num < 0) || (num > 9))
+        int digit = input[pos] - '0';
+        if ((digit < 0) || (digit > 9))
         {
           return "";
         }
         if (((length - pos) % 2) == 0)
         {
-          num2 += num;
+          sum += digit;
         }
         else
         {
-          num2 += 3 * num;
+          sum += 3 * digit;
         }
-        num2 %= 10;
+        sum %= 10;
       }
-      int num6 = 10 - num2;
-      if (num6 == 10)
+      int checkDigit = 10 - sum;
+      if (checkDigit == 10)
       {
-        num6 = 0;
+        checkDigit = 0;
       }
-      return num6.ToString();
+      return checkDigit.ToString();
     }
 
     private List<AiWithValue> ConvertFromParenths(string parenthAndValues)
@@ -244,26 +244,26 @@ namespace EvteNix
         }
 
         // get the AI as an integer.
-        int iValue = bd.TheInts[i++] - '0';
-        int iValue2 = bd.TheInts[i++] - '0';
-        int ai = (iValue * 10) + iValue2;
-        AiNumber? num6 = Gs1AppIdentifiers.FindAi(ai);
+        int firstDigit = bd.TheInts[i++] - '0';
+        int secondDigit = bd.TheInts[i++] - '0';
+        int ai = (firstDigit * 10) + secondDigit;
+        AiNumber? aiNumber = Gs1AppIdentifiers.FindAi(ai);
         // try to read ahead to get the AI number.
-        if (!num6.HasValue && (i + 1 < length))
+        if (!aiNumber.HasValue && (i + 1 < length))
         {
           // not a 2-digit; try a 3-digit.
           ai = (ai * 10) + bd.TheInts[i++] - '0';
-          num6 = Gs1AppIdentifiers.FindAi(ai);
+          aiNumber = Gs1AppIdentifiers.FindAi(ai);
         }
 
-        if (!num6.HasValue && (i + 1 < length))
+        if (!aiNumber.HasValue && (i + 1 < length))
         {
           // try a 4 digit.
           ai = (ai * 10) + bd.TheInts[i++] - '0';
-          num6 = Gs1AppIdentifiers.FindAi(ai);
+          aiNumber = Gs1AppIdentifiers.FindAi(ai);
         }
 
-        if (!num6.HasValue)
+        if (!aiNumber.HasValue)
         {
           // output some kind of input invalid result.
           return null;
@@ -281,7 +281,7 @@ namespace EvteNix
         // else (otherwise) get the AI's MaxLengthNumeric + MaxLengthText.
         // Note that we don't get the exact number of numeric and text values since
         // we want to be flexible in input.
-        if (num6.Value.MustUseFnc1)
+        if (aiNumber.Value.MustUseFnc1)
         {
           // get rest of fnc1 data seperated by \FNC1
           while (i < length && bd.TheInts[i++] != BarcodeData.Fnc1)
@@ -293,7 +293,7 @@ namespace EvteNix
         {
           // don't use FNC1, so just get the number of chars.
           // this only works well for when the AIs don't require check digits.
-          dataLengthToGet = num6.Value.MaxLengthNumeric + num6.Value.MaxLengthText;
+          dataLengthToGet = aiNumber.Value.MaxLengthNumeric + aiNumber.Value.MaxLengthText;
           i += dataLengthToGet;
         }
 
@@ -306,7 +306,7 @@ namespace EvteNix
           theValue += ((char)(bd.TheInts[j])).ToString();
         }
 
-        AiWithValue atuple = new AiWithValue(num6.Value.AiAsText, theValue);
+        AiWithValue atuple = new AiWithValue(aiNumber.Value.AiAsText, theValue);
         returnValue.Add(atuple);
       }
 
@@ -352,22 +352,22 @@ namespace EvteNix
 
     private string GetFormatNew(List<AiWithValue> aiAndValues, Gs1AiTextFormat format, bool useMultilines = false)
     {
-      string replacementChar = "";
+      string separator = "";
 
       switch (format)
        {
         case Gs1AiTextFormat.Parentheses:
-          replacementChar = "";
+          separator = "";
           break;
         case Gs1AiTextFormat.ParenthesesAndSpaces:
-          replacementChar = " ";
+          separator = " ";
           break;
         case Gs1AiTextFormat.GroupByFour:
           return @"???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ????";
       }
 
 
-      string qqq = new string('?', 200);
+      string placeholders = new string('?', 200);
       string formatString = "";
 
       for (int index = 0; index < aiAndValues.Count; index++)
@@ -376,7 +376,7 @@ namespace EvteNix
 
         if (!string.IsNullOrEmpty(formatString) && !useMultilines)
         {
-          formatString += replacementChar;
+          formatString += separator;
         }
 
         if (format == Gs1AiTextFormat.None)
@@ -393,7 +393,7 @@ namespace EvteNix
         }
         else
         { 
-          formatString += @"(" + qqq.Substring(0, aiTuple.Ai.Length) + @")" + replacementChar + qqq.Substring(0, aiTuple.Value.Length);
+          formatString += @"(" + placeholders.Substring(0, aiTuple.Ai.Length) + @")" + separator + placeholders.Substring(0, aiTuple.Value.Length);
         }
 
         // add newlines as appropriate...

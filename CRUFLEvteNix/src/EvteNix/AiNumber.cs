@@ -81,22 +81,22 @@ namespace EvteNix
             this.dataContent = dataContent;
             this.dataTitle = dataTitle;
             this.addDigitToAi = addDigitToAi;
-            int ai1 = ai;
+            int prefix = ai;
             if (ai > 999)
-                ai1 = ai/100;
+                prefix = ai/100;
             else if (ai > 99)
-                ai1 = ai/10;
-            bool allowed = false;
-            foreach (int id in Gs1AppIdentifiers.c)
+                prefix = ai/10;
+            bool hasPredefinedLength = false;
+            foreach (int id in Gs1AppIdentifiers.PredefinedLengthPrefixes)
             {
-                if (object.Equals(id, ai1))
+                if (id == prefix)
                 {
-                    allowed = true;
+                    hasPredefinedLength = true;
                     break;
                 }
             }
 
-            mustUseFnc1 = !allowed;
+            mustUseFnc1 = !hasPredefinedLength;
             this.checkDigitPosition = checkDigitPosition;
             requiresCheckDigit = (checkDigitPosition > 0);
         }

@@ -7,9 +7,8 @@ namespace EvteNix
     {
         private const string CONST_EMPTYSTR = "";
         private const string CONST_OPENBRACKET = "(";
-        private const string CONST_tb = "(";
-        private const string CONST_tbge = ")";
-        private const string CONST_valsep = " ";
+        private const string CONST_CLOSEBRACKET = ")";
+        private const string CONST_VALUESEPARATOR = " ";
 
         /// <summary>FNC1, as BarcodeData reads it.</summary>
         private const string CONST_FNC1 = "^FB";
@@ -21,7 +20,7 @@ namespace EvteNix
         private const string CONST_BRACKETREGEX = @"\((?<" + CONST_AI + @">[0-9]{2,4})\)(?<" + CONST_VALUE + @">[^(]+)";
 
         /// <summary>The GroupByFour layout.</summary>
-        private const string CONST_nl =
+        private const string CONST_GROUPBYFOUR =
             "???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ???? ????";
 
         private const string CONST_08020formatString = "";

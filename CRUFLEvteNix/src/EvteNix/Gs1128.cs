@@ -38,11 +38,11 @@ namespace EvteNix
         /// </summary>
         /// <param name="input">the Gs1128 data (string).</param>
         /// <param name="gs1TextFormat">text formatting: without AIs, with parenths or with spaces, newlines, etc.</param>
-        /// <param name="removeFromPotentialFormattedText">when set, no separator is put between the AIs and each AI goes on its own line.</param>
+        /// <param name="useMultilines">when set, no separator is put between the AIs and each AI goes on its own line.</param>
         /// <returns>Formatted Text.</returns>
 
         public static string EncodeText(
-            string input, Gs1AiTextFormat gs1TextFormat, bool removeFromPotentialFormattedText = false
+            string input, Gs1AiTextFormat gs1TextFormat, bool useMultilines = false
         )
         {
             if (string.IsNullOrEmpty(input))
@@ -54,7 +54,7 @@ namespace EvteNix
 
             string hiddenCode128String = ConvertToCode128InputString(aiList);
 
-            string formatString = GetFormatNew(aiList, gs1TextFormat, removeFromPotentialFormattedText);
+            string formatString = GetFormatNew(aiList, gs1TextFormat, useMultilines);
 
             return SetDisplayTextFormat(hiddenCode128String, formatString);
         }
@@ -64,16 +64,16 @@ namespace EvteNix
         /// (each "?" is replaced by the next data character).
         /// Please use Code128 barcode type when using this method.
         /// </summary>
-        /// <param name="input1">GS1-128 string here</param>
+        /// <param name="input">GS1-128 string here</param>
         /// <param name="formattingString">Formatting string here (one character per "barcode character", placeholder: "?")</param>
         /// <returns>Formatted Text.</returns>
 
-        public static string EncodeText(string input1, string formattingString)
+        public static string EncodeText(string input, string formattingString)
         {
-            if (string.IsNullOrEmpty(input1))
+            if (string.IsNullOrEmpty(input))
                 return CONST_EMPTYSTR;
 
-            List<AiWithValue> aiList = AddCheckDigits(input1);
+            List<AiWithValue> aiList = AddCheckDigits(input);
             if (aiList == null)
                 return CONST_EMPTYSTR;
 
@@ -309,7 +309,7 @@ namespace EvteNix
                 if (potentialAi.Value.MustUseFnc1)
                 {
                     //Finish value with FNC1 !
-                    while (d < numbElements && bd.TheInts[d++] != 1001)
+                    while (d < numbElements && bd.TheInts[d++] != BarcodeData.Fnc1)
                     {
                         valueCounter++;
                     }
@@ -349,11 +349,9 @@ namespace EvteNix
             int cnt = 0;
             string result = CONST_EMPTYSTR;
 
-            string scr = formatText;
-
-            for (int i = 0; i < scr.Length; i++)
+            for (int i = 0; i < formatText.Length; i++)
             {
-                char tmp = scr[i];
+                char tmp = formatText[i];
                 if (cnt >= dataLen)
                 {
                     break;
@@ -376,20 +374,20 @@ namespace EvteNix
         /// Gs1128 text formatter: Get the "?"-characters in to the correct positions.
         /// </summary>
         private static string GetFormatNew(
-            List<AiWithValue> input, Gs1AiTextFormat valueFormatType, bool removeFnc1FromPotFormattedText = false
+            List<AiWithValue> input, Gs1AiTextFormat valueFormatType, bool useMultilines = false
         )
         {
             string sepValue = CONST_EMPTYSTR;
             switch (valueFormatType)
             {
-                case Gs1AiTextFormat.Format2:
+                case Gs1AiTextFormat.Parentheses:
                     sepValue = CONST_EMPTYSTR;
                     break;
-                case Gs1AiTextFormat.Format3:
-                    sepValue = CONST_valsep;
+                case Gs1AiTextFormat.ParenthesesAndSpaces:
+                    sepValue = CONST_VALUESEPARATOR;
                     break;
-                case Gs1AiTextFormat.Format4:
-                    return CONST_nl;
+                case Gs1AiTextFormat.GroupByFour:
+                    return CONST_GROUPBYFOUR;
             }
 
             string inputFormat = new string('?', 200);
@@ -400,18 +398,18 @@ namespace EvteNix
             {
                 AiWithValue temp = input[i];
 
-                if (!string.IsNullOrEmpty(resultA) && !removeFnc1FromPotFormattedText)
+                if (!string.IsNullOrEmpty(resultA) && !useMultilines)
                     resultA += sepValue;
 
-                if (valueFormatType == Gs1AiTextFormat.Standard)
+                if (valueFormatType == Gs1AiTextFormat.None)
                 {
                     resultA += new string('?', temp.Ai.Length + temp.Value.Length);
                 }
-                else if (valueFormatType == Gs1AiTextFormat.Format3 && temp.Ai == "8020_")
+                else if (valueFormatType == Gs1AiTextFormat.ParenthesesAndSpaces && temp.Ai == "8020_")
                 {
                     resultA += CONST_08020formatString;
                 }
-                else if (valueFormatType == Gs1AiTextFormat.Format3 && 
+                else if (valueFormatType == Gs1AiTextFormat.ParenthesesAndSpaces && 
                     temp.Ai == "8410_")
                 {
                     resultA += CONST_08410formatString;
@@ -419,10 +417,10 @@ namespace EvteNix
                 else
                 {
                     resultA +=
-                        CONST_tb + inputFormat.Substring(0, temp.Ai.Length) + CONST_tbge + sepValue + inputFormat.Substring(0, temp.Value.Length);
+                        CONST_OPENBRACKET + inputFormat.Substring(0, temp.Ai.Length) + CONST_CLOSEBRACKET + sepValue + inputFormat.Substring(0, temp.Value.Length);
                 }
 
-                if (removeFnc1FromPotFormattedText && i != input.Count - 1)
+                if (useMultilines && i != input.Count - 1)
                 {
                     resultA += Environment.NewLine;
                 }

@@ -2,9 +2,9 @@ namespace EvteNix
 {
     enum Gs1AiTextFormat
     {
-        Standard = 0,
-        Format2 = 1,
-        Format3 = 2,
-        Format4 = 3,
+        None = 0,
+        Parentheses = 1,
+        ParenthesesAndSpaces = 2,
+        GroupByFour = 3,
     }
 }

@@ -12,7 +12,7 @@ namespace EvteNix
         /// Two-digit prefixes of the element strings with a predefined length, which need no FNC1
         /// after them.
         /// </summary>
-        public static readonly int[] c = { 0, 1, 2, 3, 4, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 31, 32, 33, 34, 35, 36, 41 };
+        public static readonly int[] PredefinedLengthPrefixes = { 0, 1, 2, 3, 4, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 31, 32, 33, 34, 35, 36, 41 };
 
         private static readonly Dictionary<int, AiNumber> table = new Dictionary<int, AiNumber>();
 

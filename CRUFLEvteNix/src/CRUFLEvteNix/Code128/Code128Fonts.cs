@@ -44,20 +44,20 @@ namespace CRUFLEvteNix.Code128
 
         public string GS1128FormatText(string strBarcode)
         {
-            return EvteNix.Gs1128.EncodeText(strBarcode, EvteNix.Gs1AiTextFormat.Format3, false);
+            return EvteNix.Gs1128.EncodeText(strBarcode, EvteNix.Gs1AiTextFormat.ParenthesesAndSpaces, false);
         }
 
         public string GS1128FormatText2(string strBarcode)
         {
-            return EvteNix.Gs1128.EncodeText(strBarcode, EvteNix.Gs1AiTextFormat.Format2, false);
+            return EvteNix.Gs1128.EncodeText(strBarcode, EvteNix.Gs1AiTextFormat.Parentheses, false);
         }
         public string GS1128FormatText3(string strBarcode)
         {
-            return EvteNix.Gs1128.EncodeText(strBarcode, EvteNix.Gs1AiTextFormat.Format4, false);
+            return EvteNix.Gs1128.EncodeText(strBarcode, EvteNix.Gs1AiTextFormat.GroupByFour, false);
         }
         public string GS1128FormatText4(string strBarcode)
         {
-            return EvteNix.Gs1128.EncodeText(strBarcode, EvteNix.Gs1AiTextFormat.Standard, false);
+            return EvteNix.Gs1128.EncodeText(strBarcode, EvteNix.Gs1AiTextFormat.None, false);
         }
         public string GS1128FormatTextCustom(string strBarcode, string stringFormat)
         {
