@@ -385,13 +385,13 @@ namespace EvteNix
                     addOnType = PARITYTABLE2;
                     i2Digit = 0;
 
-                    for (int my_index = 1; my_index <= 5; my_index++)
+                    for (int index = 1; index <= 5; index++)
                     {
                         int dMult = 3;
-                        if (my_index % 2 == 0)
+                        if (index % 2 == 0)
                             dMult = 9;
 
-                        i2Digit = i2Digit + dMult * Convert.ToInt32(value.Substring(my_index - 1, 1));
+                        i2Digit = i2Digit + dMult * Convert.ToInt32(value.Substring(index - 1, 1));
                     }
                     parityPos = (i2Digit % 10) * 5;
                     parityString = addOnType.Substring(parityPos, 5);
@@ -489,15 +489,15 @@ namespace EvteNix
             }
 
             long i2 = 0;
-            for (int my_index = maxPosition - 1; my_index >= 0; my_index += -1)
+            for (int index = maxPosition - 1; index >= 0; index += -1)
             {
-                if ((maxPosition - my_index) % 2 == 0)
+                if ((maxPosition - index) % 2 == 0)
                 {
-                    i2 = i2 + Convert.ToInt64(inStr.Substring(my_index, 1));
+                    i2 = i2 + Convert.ToInt64(inStr.Substring(index, 1));
                 }
                 else
                 {
-                    i2 = i2 + (3 * Convert.ToInt64(inStr.Substring(my_index, 1)));
+                    i2 = i2 + (3 * Convert.ToInt64(inStr.Substring(index, 1)));
                 }
             }
 
@@ -510,25 +510,25 @@ namespace EvteNix
             return j.ToString();
         }
 
-        private static string GetParity(UpcEanBarcodeType barcodeType, int my_charPos, int my_TableNum)
+        private static string GetParity(UpcEanBarcodeType barcodeType, int charPos, int tableNum)
         {
-            var StrParity = "";
+            var parityTable = "";
 
             switch (barcodeType)
             {
                 case UpcEanBarcodeType.Ean13:
-                    StrParity = PARITYTABLE3;
+                    parityTable = PARITYTABLE3;
                     break;
 
                 case UpcEanBarcodeType.UpcE:
-                    StrParity = PARITYTABLE4;
+                    parityTable = PARITYTABLE4;
                     break;
 
                 default:
                     return "";
             }
 
-            return StrParity.Substring(my_TableNum * 6, 6).Substring(my_charPos - 1, 1);
+            return parityTable.Substring(tableNum * 6, 6).Substring(charPos - 1, 1);
         }
 
         #region "private support: misc"

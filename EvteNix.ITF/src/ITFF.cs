@@ -147,8 +147,8 @@ namespace EvteNix {
 
 			// Computation of the symbols' codes
 			for (int i = 0; i < lenS; i += 2) {
-				int v1 = (int) Src[i] - 48;
-				int v2 = (int) Src[i + 1] - 48;
+				int v1 = Src[i] - 48;
+				int v2 = Src[i + 1] - 48;
 
 				if (!(v1 >= 0 && v1 <= 9 && v2 >= 0 && v2 <= 9)) {
 					return "";
@@ -190,7 +190,7 @@ namespace EvteNix {
 			int s = 0;
 
 			for (int i = len - 1; i >= 0; --i) {
-				int v = (int) (src[i]) - 48;
+				int v = src[i] - 48;
 				if (v < 0 || v > 9) {
 					return "";
 				}

@@ -54,32 +54,32 @@ namespace EvteNix {
 
 						// Translate requested type to image format
 						using (MemoryStream ms = new MemoryStream()) {
-							ImageFormat iF = null;
+							ImageFormat format = null;
 
 							switch (imgExtension.ToLower()) {
 								case "png":
-									iF = ImageFormat.Png;
+									format = ImageFormat.Png;
 									break;
 								case "jpg":
 								case "jpeg":
-									iF = ImageFormat.Jpeg;
+									format = ImageFormat.Jpeg;
 									break;
 								case "gif":
-									iF = ImageFormat.Gif;
+									format = ImageFormat.Gif;
 									break;
 								case "bmp":
-									iF = ImageFormat.Bmp;
+									format = ImageFormat.Bmp;
 									break;
 							}
 
 							// No image format found
-							if (iF == null) {
+							if (format == null) {
 								return null;
 							}
 
 
 							// Save the image to the stream
-							bmpFinal.Save(ms, iF);
+							bmpFinal.Save(ms, format);
 
 							// Convert the stream to an array
 							return ms.ToArray();

@@ -22,7 +22,7 @@ namespace EvteNix {
 			if (c < '0' || c > '9') {
 				throw new ArgumentException("char not a digit");
 			}
-			return (int) c - (int) '0';
+			return c - '0';
 		}
 
 
@@ -84,7 +84,7 @@ namespace EvteNix {
 			int len = src.Length;
 			int s = 0;
 			for (int i = len - 1; i >= 0; --i) {
-				int v = (int) (src[i]) - 48;
+				int v = src[i] - 48;
 				if (v < 0 || v > 9) {
 					return "";
 				}

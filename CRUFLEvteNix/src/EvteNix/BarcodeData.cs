@@ -196,9 +196,7 @@ namespace EvteNix
         /// </summary>
         public int GetAtAsDigit(int i)
         {
-            int val;
-            val = TheInts[i] - '0';
-            return val;
+            return TheInts[i] - '0';
         }
 
         public int GetLength()
@@ -347,8 +345,7 @@ namespace EvteNix
             }
 
             int val;
-            string s1 = s;
-            switch (s1)
+            switch (s)
             {
                 case "^AA":
                 case "^FF":

@@ -6,14 +6,12 @@ namespace EvteNix.ITF {
 	[ClassInterface(ClassInterfaceType.None)]
 	public class ITFFonts : IItfFonts {
 		public string ITF(string strBarcode) {
-			ITFF obj = new ITFF();
-			return obj.Encode(strBarcode);
+			return new ITFF().Encode(strBarcode);
 		}
 
 		public string ITFCheck(string strBarcode) {
-			ITFF obj = new ITFF();
 			strBarcode += MyMath.Mod10(strBarcode);
-			return obj.Encode(strBarcode);
+			return new ITFF().Encode(strBarcode);
 		}
 
 

@@ -101,8 +101,7 @@ namespace CRUFLEvteNix.Code128
             {
                 array.Add((byte)letter);
             }
-            var result = BitConverter.ToString(array.ToArray());
-            return result.Replace("-", "");
+            return BitConverter.ToString(array.ToArray()).Replace("-", "");
         }
     }
 }
