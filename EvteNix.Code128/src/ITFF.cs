@@ -58,7 +58,7 @@ namespace EvteNix
                 return "";
             }
             int len = split.Length;
-            int odd = 0;
+            int sum = 0;
             for (int i = len - 1; i >= 0; i--)
             {
                 int val = split[i] - 48;
@@ -68,20 +68,20 @@ namespace EvteNix
                 }
                 if ((len - i)%2 == 0)
                 {
-                    odd += val;
+                    sum += val;
                 }
                 else
                 {
-                    odd += 3*val;
+                    sum += 3*val;
                 }
-                odd %= 10;
+                sum %= 10;
             }
-            var idx = 10 - odd;
-            if (idx == 10)
+            var check = 10 - sum;
+            if (check == 10)
             {
-                idx = 0;
+                check = 0;
             }
-            return "" + idx;
+            return "" + check;
         }
     }
 }

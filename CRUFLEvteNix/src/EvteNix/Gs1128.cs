@@ -113,34 +113,34 @@ namespace EvteNix
             int aiEnd = retList.Count;
             for (int b = 0; b < aiEnd; b++)
             {
-                AiWithValue ai2 = retList[b];
-                AiNumber? tmp = Gs1AppIdentifiers.FindAi(System.Convert.ToInt32(ai2.Ai));
-                if (tmp != null)
+                AiWithValue aiWithValue = retList[b];
+                AiNumber? found = Gs1AppIdentifiers.FindAi(System.Convert.ToInt32(aiWithValue.Ai));
+                if (found != null)
                 {
-                    AiNumber theAi = tmp.Value;
+                    AiNumber theAi = found.Value;
                     string checkedValue;
                     if (theAi.RequiresCheckDigit)
                     {
-                        if (ai2.Value.Length < theAi.CheckDigitPosition - 1)
+                        if (aiWithValue.Value.Length < theAi.CheckDigitPosition - 1)
                             return null;
 
-                        string aiValue = ai2.Value.Substring(0, theAi.CheckDigitPosition - 1);
+                        string aiValue = aiWithValue.Value.Substring(0, theAi.CheckDigitPosition - 1);
                         string aiEndValue = "";
 
-                        if (ai2.Value.Length >= theAi.CheckDigitPosition)
+                        if (aiWithValue.Value.Length >= theAi.CheckDigitPosition)
                         {
-                            aiEndValue = ai2.Value.Substring(theAi.CheckDigitPosition);
+                            aiEndValue = aiWithValue.Value.Substring(theAi.CheckDigitPosition);
                         }
-                        string cd = Mod10(aiValue);
+                        string checkDigit = Mod10(aiValue);
 
-                        if (cd == "")
+                        if (checkDigit == "")
                             return null;
 
-                        checkedValue = aiValue + cd + aiEndValue;
+                        checkedValue = aiValue + checkDigit + aiEndValue;
                     }
                     else
                     {
-                        checkedValue = ai2.Value;
+                        checkedValue = aiWithValue.Value;
                     }
 
                     int minLength = theAi.MinLengthNumeric + theAi.MinLengthText;
@@ -274,8 +274,8 @@ namespace EvteNix
 
                 f -= '0';
                 g -= '0';
-                int twoDigitAi = f * 10 + g;
-                AiNumber? potentialAi = Gs1AppIdentifiers.FindAi(twoDigitAi);
+                int ai = f * 10 + g;
+                AiNumber? potentialAi = Gs1AppIdentifiers.FindAi(ai);
 
                 //See En.Wiki explanation above
                 if (potentialAi == null && d + 1 < numbElements)
@@ -284,8 +284,8 @@ namespace EvteNix
                     if (!h.IsDigit())
                         return null;
                     h -= '0';
-                    twoDigitAi = twoDigitAi * 10 + h;
-                    potentialAi = Gs1AppIdentifiers.FindAi(twoDigitAi);
+                    ai = ai * 10 + h;
+                    potentialAi = Gs1AppIdentifiers.FindAi(ai);
                 }
 
                 // 2nd try
@@ -295,8 +295,8 @@ namespace EvteNix
                     if (!h.IsDigit())
                         return null;
                     h -= '0';
-                    twoDigitAi = twoDigitAi * 10 + h;
-                    potentialAi = Gs1AppIdentifiers.FindAi(twoDigitAi);
+                    ai = ai * 10 + h;
+                    potentialAi = Gs1AppIdentifiers.FindAi(ai);
                 }
 
                 if (potentialAi == null)
